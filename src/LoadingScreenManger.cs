@@ -1,0 +1,133 @@
+using System.Collections;
+using Assets.Scripts.SniperCity.Controllers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Runs in the loading scene: loads SceneToLoad, shows the status text, then removes itself.
+/// </summary>
+public class LoadingScreenManger : MonoBehaviour
+{
+    #region Variables
+
+    [Header("Loading")]
+    public ThreadPriority LoadThreadPriority = ThreadPriority.Normal;
+    /// <summary>
+    /// Build index of the loading scene itself.
+    /// </summary>
+    private const int _loadingSceneIndex = 2;
+    private AsyncOperation _asyncOperation;
+
+    [Header("Messages")]
+    public string BeginningText = "LOADING...";
+    public string DoneText = "DONE";
+
+    [Header("Visualize")]
+    public Text VisualizeLabel;
+
+    /// <summary>
+    /// Set by LoadScene before the switch; -1 means no load has been requested.
+    /// </summary>
+    public static int SceneToLoad = -1;
+
+    #endregion
+
+    public static void LoadScene(int sceneNum)
+    {
+        SceneToLoad = sceneNum;
+        // High priority is used to bring up the loading scene; StartOperation then switches to
+        // LoadThreadPriority.
+        Application.backgroundLoadingPriority = ThreadPriority.High;
+
+        SceneManager.LoadScene(_loadingSceneIndex);
+    }
+
+    #region Event Methodes
+
+    private void OnDestroy()
+    {
+        // These events are static, so they are removed here to stop calls reaching a destroyed
+        // object.
+        SceneManager.sceneLoaded         -= SceneManager_sceneLoaded;
+        ControllerGame.gameInitialized   -= ControllerGame_gameInitialized;
+    }
+
+    private void Start()
+    {
+        if (SceneToLoad >= 0)
+        {
+            StartCoroutine(LoadAsync(SceneToLoad));
+        }
+    }
+
+    private IEnumerator LoadAsync(int sceneNum)
+    {
+        ShowLoadingVisuals();
+        StartOperation(sceneNum);
+
+        while (!Mathf.Approximately(_asyncOperation.progress, 0.9f))
+            yield return null;
+    }
+
+    private void StartOperation(int levelNum)
+    {
+        SceneManager.sceneLoaded         += SceneManager_sceneLoaded;
+        ControllerGame.gameInitialized   += ControllerGame_gameInitialized;
+
+        // Kept alive across the scene switch so its handlers can show the done text in the new
+        // scene.
+        DontDestroyOnLoad(gameObject.transform.gameObject);
+
+        Application.backgroundLoadingPriority = LoadThreadPriority;
+        _asyncOperation = SceneManager.LoadSceneAsync(levelNum);
+    }
+
+    private void ControllerGame_gameInitialized()
+    {
+        StartCoroutine(CompletionVisuals());
+    }
+
+    #endregion
+
+    #region Private Methodes
+
+    /// <summary>
+    /// Loading scene.
+    /// </summary>
+    private void ShowLoadingVisuals()
+    {
+        VisualizeLabel.text = BeginningText;
+    }
+
+    #endregion
+
+    #region Delegate Methodes
+
+    private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+    {
+        // "City" waits for gameInitialized instead; any other scene finishes as soon as it is
+        // loaded.
+        if (!arg0.name.Equals("City"))
+        {
+            StartCoroutine(CompletionVisuals());
+        }
+    }
+
+    private IEnumerator CompletionVisuals()
+    {
+        ShowCompletionVisuals();
+
+        // Waits one frame so the done text is drawn before the object is destroyed.
+        yield return null;
+
+        Destroy(transform.gameObject);
+    }
+
+    private void ShowCompletionVisuals()
+    {
+        VisualizeLabel.text = DoneText;
+    }
+
+    #endregion
+}
