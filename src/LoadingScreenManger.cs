@@ -2,7 +2,6 @@ using System.Collections;
 using Assets.Scripts.SniperCity.Controllers;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs in the loading scene: loads SceneToLoad, shows the status text, then removes itself.
@@ -24,7 +23,12 @@ public class LoadingScreenManger : MonoBehaviour
     public string DoneText = "DONE";
 
     [Header("Visualize")]
-    public Text VisualizeLabel;
+    public LoadingText VisualizeLabel;
+    public LoadingIcon BeginningIcon;
+    public LoadingIcon DoneIcon;
+    public LoadingProgress Progress;
+    public LoadingOverlay Overlay;
+    public float FadeDuration = 0.25f;
 
     /// <summary>
     /// Set by LoadScene before the switch; -1 means no load has been requested.
@@ -67,7 +71,10 @@ public class LoadingScreenManger : MonoBehaviour
         StartOperation(sceneNum);
 
         while (!Mathf.Approximately(_asyncOperation.progress, 0.9f))
+        {
+            Progress.SetProgress(_asyncOperation.progress);
             yield return null;
+        }
     }
 
     private void StartOperation(int levelNum)
@@ -97,7 +104,11 @@ public class LoadingScreenManger : MonoBehaviour
     /// </summary>
     private void ShowLoadingVisuals()
     {
-        VisualizeLabel.text = BeginningText;
+        VisualizeLabel.SetText(BeginningText);
+        BeginningIcon.SetActiveIcon(true);
+        DoneIcon.SetActiveIcon(false);
+        Progress.SetProgress(0f);
+        Overlay.SetFade(0f, FadeDuration);
     }
 
     #endregion
@@ -126,7 +137,11 @@ public class LoadingScreenManger : MonoBehaviour
 
     private void ShowCompletionVisuals()
     {
-        VisualizeLabel.text = DoneText;
+        VisualizeLabel.SetText(DoneText);
+        BeginningIcon.SetActiveIcon(false);
+        DoneIcon.SetActiveIcon(true);
+        Progress.SetProgress(1f);
+        Overlay.SetFade(1f, FadeDuration);
     }
 
     #endregion

@@ -18,10 +18,20 @@ namespace Assets.Scripts.SniperCity.Controllers
         }
 
         public int Level = 0;
+        public bool IsInit;
 
         public static MainController GetInstance()
         {
             return _instance;
+        }
+
+        /// <summary>
+        /// Loads the saved Config; the menu calls it before any panel reads Config.
+        /// </summary>
+        public void Initialize()
+        {
+            Config.GetInstance().Load();
+            IsInit = true;
         }
 
         //Games && Scenes Controller
@@ -51,6 +61,20 @@ namespace Assets.Scripts.SniperCity.Controllers
             {
                 Level++;
             }
+        }
+
+        public void SetLevelId(int id)
+        {
+            Level = id;
+        }
+
+        /// <summary>
+        /// Records access and status for the current Level; the caller saves Config.
+        /// </summary>
+        public void SetLevel(bool access, LevelStatus status)
+        {
+            Config.GetInstance().Levels[Level].Access = access;
+            Config.GetInstance().Levels[Level].Status = status;
         }
     }
 }

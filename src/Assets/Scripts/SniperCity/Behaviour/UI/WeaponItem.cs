@@ -21,7 +21,7 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI
         private WeaponsManager _weaponsManager;
         private GamePanelsManager _gamePanelsManager;
 
-        public void Initialize(ref Item item)
+        public void Initialize(ref SniperCity.Item item)
         {
             _gamePanelsManager = FindObjectOfType<GamePanelsManager>();
             _weaponsManager = FindObjectOfType<WeaponsManager>();
@@ -65,7 +65,7 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI
             // Swaps the active weapon model to match the newly equipped item.
             _weaponsManager.UpdateWeapon();
 
-            Item item = InventoryController.GetInstance().GetItem(_itemPreview.Id);
+            SniperCity.Item item = InventoryController.GetInstance().GetItem(_itemPreview.Id);
             Price.text = item.Access ? "ALREADY OWNED" : string.Format("${0}", item.Price);
 
             EquipText.text = item.Access ? "SELECT" : "BUY";

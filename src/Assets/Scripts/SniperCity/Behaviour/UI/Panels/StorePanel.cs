@@ -82,7 +82,7 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI.Panels
         private string GetPrice(string id)
         {
             // An unknown id falls back to a blank Item, which gives its default price text.
-            Item result = new Item();
+            SniperCity.Item result = new SniperCity.Item();
 
             for (int i = 0; i < Config.GetInstance().Inventory.Items.Length; i++)
             {

@@ -21,7 +21,7 @@ namespace Assets.Scripts.SniperCity.Behaviour.Weapons.Base
         public Camera WeaponCamera;
 
         /// <summary>
-        /// Cage is the magazine size; Ammo is the reserve, reduced by a full Cage on each reload.
+        /// Cage is the magazine size; Ammo is the reserve; a reload takes at most a Cage from it.
         /// </summary>
         public int Cage;
         public int Ammo;
@@ -266,10 +266,10 @@ namespace Assets.Scripts.SniperCity.Behaviour.Weapons.Base
                 // reloads instead of firing.
                 if (_currentCage < 0 && Ammo != 0)
                 {
-                    // A full Cage is taken even if Ammo is smaller, so Ammo can go negative, and
-                    // then the shot branch below never fires.
-                    Ammo = Ammo - Cage;
-                    _currentCage = Cage;
+                    // Loads a full Cage, or only what is left when Ammo is smaller.
+                    int reload = Mathf.Min(Cage, Ammo);
+                    Ammo -= reload;
+                    _currentCage = reload;
 
                     // Rifles whose Animator has no Reload parameter reuse the Bolt animation to
                     // reload.
