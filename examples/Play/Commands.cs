@@ -50,7 +50,7 @@ namespace Play
                     ControllerGame.GetInstance().EnemyShoot(Number(a[1]));
                     break;
                 case "load":
-                    UnityEngine.Object.FindObjectOfType<Loader>().LoadLevel(int.Parse(a[1]));
+                    Find<Loader>("Loader", 1).LoadLevel(int.Parse(a[1]));
                     break;
                 case "screen":
                     Console.Write(Screen());
@@ -215,7 +215,7 @@ namespace Play
             {
                 parts.Add(string.Format("image {0}, alpha {1:F2}", image.sprite == null ? "none" : image.sprite.name, image.canvasRenderer.GetAlpha()));
             }
-            if (g.GetComponent<Behaviour>() == null && Children(g).Count == 0)
+            if (g.GetComponent<Behaviour>() == null && Children(g).Count == 0 && g.transform.parent.GetComponent<Toggle>() == null)
             {
                 parts.Add("shown");
             }

@@ -30,9 +30,9 @@ namespace Play
                         break;
                     }
                 }
-                catch (ArgumentException e)
+                catch (Exception e)
                 {
-                    Console.WriteLine(e.Message);
+                    Console.WriteLine("error: " + e.Message);
                 }
                 List<string> now = Commands.Shown();
                 now.Except(shown).ToList().ForEach(Console.WriteLine);

@@ -34,8 +34,8 @@ namespace Play
         {
             GameObject camera = Node("Main Camera", null, typeof(Camera), typeof(PixelDensityCamera));
             camera.tag = "MainCamera";
-            Node("Loader", null, typeof(Loader));
             Transform canvas = Node("Canvas", null, typeof(RectTransform)).transform;
+            Ui<Loader>("Loader", canvas);
 
             MenuPanelsManager manager = Ui<MenuPanelsManager>("MenuPanelsManager", canvas);
             manager.FX = manager.gameObject.AddComponent<AudioSource>();
@@ -129,7 +129,7 @@ namespace Play
             weapons.HeadshotHandler = Node("Bullet", null, typeof(HeadshotHandler)).GetComponent<HeadshotHandler>();
             weapons.HeadshotHandler.PresentCamera = present;
             weapons.HeadshotHandler.GunPosition = gun;
-            weapons.HeadshotHandler.speed = 20f;
+            weapons.HeadshotHandler.speed = 40f;
 
             GameObject enemy = Prefab("Enemy", false);
             HealthElement health = enemy.AddComponent<HealthElement>();
