@@ -215,7 +215,7 @@ namespace Play
             {
                 parts.Add(string.Format("image {0}, alpha {1:F2}", image.sprite == null ? "none" : image.sprite.name, image.canvasRenderer.GetAlpha()));
             }
-            if (g.GetComponent<Behaviour>() == null && Children(g).Count == 0 && g.transform.parent.GetComponent<Toggle>() == null)
+            if (g.GetComponent<Behaviour>() == null && Children(g).Count == 0 && (g.transform.parent == null || g.transform.parent.GetComponent<Toggle>() == null))
             {
                 parts.Add("shown");
             }

@@ -33,11 +33,6 @@ public class AdMob_Manager
         {
             Debug.Log("ad: interstitial shown");
             IntIsReady = false;
-
-            if (loadNext)
-            {
-                LoadInterstitial(false, false);
-            }
         }
     }
 }

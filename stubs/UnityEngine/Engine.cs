@@ -28,7 +28,7 @@ namespace UnityEngine
 
         private static readonly Dictionary<int, Tuple<string, Action>> _builders = new Dictionary<int, Tuple<string, Action>>();
         private static readonly List<SceneData> _loaded = new List<SceneData>();
-        private static readonly SceneData _dontDestroy = new SceneData { Scene = new Scene("DontDestroyOnLoad", -1), Live = true };
+        private static readonly SceneData _dontDestroy = new SceneData { Scene = new Scene("DontDestroyOnLoad"), Live = true };
         private static readonly List<int> _pending = new List<int>();
         private static readonly List<GameObject> _toDestroy = new List<GameObject>();
         private static readonly List<Routine> _routines = new List<Routine>();
@@ -75,7 +75,6 @@ namespace UnityEngine
                     _async = null;
                     Load(_asyncScene, LoadSceneMode.Single);
                     done.progress = 1f;
-                    done.isDone = true;
                 }
                 else
                 {
@@ -162,7 +161,7 @@ namespace UnityEngine
                 _loaded.Clear();
             }
 
-            SceneData scene = new SceneData { Scene = new Scene(_builders[buildIndex].Item1, buildIndex) };
+            SceneData scene = new SceneData { Scene = new Scene(_builders[buildIndex].Item1) };
             _loaded.Add(scene);
             _building = scene;
             try

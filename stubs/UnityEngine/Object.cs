@@ -48,11 +48,6 @@ namespace UnityEngine
             return _id;
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Engine.Instantiate(original, null, null);

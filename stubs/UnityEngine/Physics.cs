@@ -52,8 +52,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
 
-        public float distance { get; internal set; }
-
         public Collider collider { get; internal set; }
     }
 
@@ -168,7 +166,7 @@ namespace UnityEngine
                 if (t >= 0f && t <= best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = ray.origin + ray.direction * t, collider = c };
                 }
             }
             return hitInfo.collider != null;

@@ -11,15 +11,12 @@ namespace UnityEngine.SceneManagement
 
     public struct Scene
     {
-        public Scene(string name, int buildIndex)
+        public Scene(string name)
         {
             this.name = name;
-            this.buildIndex = buildIndex;
         }
 
         public string name { get; private set; }
-
-        public int buildIndex { get; private set; }
     }
 
     public static class SceneManager
@@ -59,7 +56,5 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public float progress { get; internal set; }
-
-        public bool isDone { get; internal set; }
     }
 }
