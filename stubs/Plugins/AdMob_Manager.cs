@@ -25,9 +25,10 @@ public class AdMob_Manager
     }
 
     /// <summary>
-    /// Shows the ready interstitial, if any, and uses it up.
+    /// Shows the ready interstitial, if any, and uses it up; the option, like the request
+    /// options, changes nothing here.
     /// </summary>
-    public void ShowInterstitial(bool loadNext)
+    public void ShowInterstitial(bool option)
     {
         if (IntIsReady)
         {
