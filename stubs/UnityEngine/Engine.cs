@@ -73,7 +73,7 @@ namespace UnityEngine
                 {
                     AsyncOperation done = _async;
                     _async = null;
-                    Load(_asyncScene, LoadSceneMode.Single);
+                    Load(_asyncScene);
                     done.progress = 1f;
                 }
                 else
@@ -85,7 +85,7 @@ namespace UnityEngine
             {
                 int index = _pending[0];
                 _pending.RemoveAt(0);
-                Load(index, LoadSceneMode.Single);
+                Load(index);
             }
 
             foreach (Behaviour b in Live())
@@ -150,16 +150,16 @@ namespace UnityEngine
             return _async;
         }
 
-        private static void Load(int buildIndex, LoadSceneMode mode)
+        /// <summary>
+        /// Loads a scene in place of the loaded ones, but for what DontDestroyOnLoad keeps.
+        /// </summary>
+        private static void Load(int buildIndex)
         {
-            if (mode == LoadSceneMode.Single)
+            foreach (GameObject g in _loaded.SelectMany(s => s.Roots).ToList())
             {
-                foreach (GameObject g in _loaded.SelectMany(s => s.Roots).ToList())
-                {
-                    Unload(g);
-                }
-                _loaded.Clear();
+                Unload(g);
             }
+            _loaded.Clear();
 
             SceneData scene = new SceneData { Scene = new Scene(_builders[buildIndex].Item1) };
             _loaded.Add(scene);
@@ -177,7 +177,7 @@ namespace UnityEngine
             {
                 Refresh(root);
             }
-            SceneManager.RaiseSceneLoaded(scene.Scene, mode);
+            SceneManager.RaiseSceneLoaded(scene.Scene, LoadSceneMode.Single);
         }
 
         internal static void AddRoot(GameObject g)
