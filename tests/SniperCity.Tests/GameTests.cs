@@ -234,7 +234,6 @@ namespace SniperCity.Tests
 
             Play("tap BUY");
             Assert.Equal("$500", TextOf("SelectWeaponPanel/Money"));
-            Play("tap BUY");
             Assert.Equal(new[] { "ALREADY OWNED", "SELECT" }, new[] { awp.Price.text, awp.EquipText.text });
             Assert.Equal("rifle2", Find<WeaponsManager>().Weapon.Id);
 

@@ -109,8 +109,6 @@ namespace SniperCity.Tests
             Config.GetInstance().Money.Amount = 1500;
             Play("tap Equip");
             Assert.Contains("\"Money\":{\"Amount\":500}", PlayerPrefs.GetString("Config"));
-
-            Play("tap Equip");
             Assert.Equal("rifle2", Config.GetInstance().Inventory.Current.Id);
             Assert.Equal("rifle2", Commands.Find<Image>("StorePanel/Icon", 1).sprite.name);
             Assert.Equal("$500", TextOf("StorePanel/Money"));

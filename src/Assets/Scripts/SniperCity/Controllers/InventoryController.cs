@@ -40,7 +40,7 @@ namespace Assets.Scripts.SniperCity.Controllers
         }
 
         /// <summary>
-        /// Buys the previewed item and saves; an owned or unaffordable one changes nothing.
+        /// Buys and equips the previewed item and saves; an owned or unaffordable one changes nothing.
         /// </summary>
         public bool TryBuy()
         {
@@ -53,6 +53,7 @@ namespace Assets.Scripts.SniperCity.Controllers
 
             Config.GetInstance().Money.Add(-item.Price);
             item.Access = true;
+            Config.GetInstance().Inventory.Current = item;
             Config.GetInstance().Save();
 
             return true;

@@ -46,10 +46,9 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI
             {
                 PurchaseCompleted();
             }
-            else
+            else if (InventoryController.GetInstance().TryBuy())
             {
-                // After a buy attempt the row text and save are left untouched.
-                InventoryController.GetInstance().TryBuy();
+                PurchaseCompleted();
             }
         }
 

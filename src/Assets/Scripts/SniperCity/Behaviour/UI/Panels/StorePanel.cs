@@ -115,10 +115,9 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI.Panels
             {
                 PurchaseCompleted();
             }
-            else
+            else if (InventoryController.GetInstance().TryBuy())
             {
-                // The panel is not refreshed or saved on this path.
-                InventoryController.GetInstance().TryBuy();
+                PurchaseCompleted();
             }
         }
 
