@@ -40,7 +40,7 @@ public class CameraPresent : MonoBehaviour
         _currentCamera = GetComponent<Camera>();
         // Places the view 0.25 units behind and 0.15 above the bullet.
         transform.position = Bullet.position + (- Bullet.forward) * 0.25f + Bullet.transform.up * 0.15f;
-        _otherCameras = FindObjectsOfType<Camera>().ToList();
+        _otherCameras = FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
         _otherCameras.Remove(_mainCamera);
         _mainCamera.enabled = false;
         IsPresent = true;
@@ -63,7 +63,7 @@ public class CameraPresent : MonoBehaviour
         Bullet = null;
 
         _mainCamera.enabled = true;
-        // Re-enables every camera that was collected on entry.
+        // Re-enables the cameras that were on at entry.
         foreach (var camera in _otherCameras)
         {
             camera.enabled = true;

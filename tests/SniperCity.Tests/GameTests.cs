@@ -89,6 +89,11 @@ namespace SniperCity.Tests
             Play("slide Zoom 1\nwait 60");
             Assert.Equal(20f, Camera.main.fieldOfView, 1);
 
+            Play("slide Zoom 0\nwait 60\nslide Zoom 2\nwait 90");
+            Assert.Equal(10f, Camera.main.fieldOfView, 1);
+            Play("slide Zoom 0\nwait 90");
+            Assert.Equal(40f, Camera.main.fieldOfView, 1);
+
             Play("tap Aim");
             Assert.Equal(60f, Camera.main.fieldOfView);
             Assert.True(hud.Crosshair.gameObject.activeSelf);

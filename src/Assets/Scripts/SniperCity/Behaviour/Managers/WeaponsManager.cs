@@ -91,14 +91,16 @@ namespace Assets.Scripts.SniperCity.Behaviour.Managers
         /// <param name="multiplicity">Value of the mode.</param>
         public void ScopeHandler(float multiplicity)
         {
-            // The slider value is truncated to a zoom index; an unchanged index does nothing.
-            if (_zoomValue < (int)multiplicity)
+            // The slider value is truncated to a zoom index; each index passed is one zoom step.
+            while (_zoomValue < (int)multiplicity)
             {
                 _weapon.ZoomIn();
+                _zoomValue++;
             }
-            if (_zoomValue > (int)multiplicity)
+            while (_zoomValue > (int)multiplicity)
             {
                 _weapon.ZoomOut();
+                _zoomValue--;
             }
         
             _zoomValue = (int)multiplicity;
