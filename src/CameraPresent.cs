@@ -39,7 +39,7 @@ public class CameraPresent : MonoBehaviour
 
         _currentCamera = GetComponent<Camera>();
         // Places the view 0.25 units behind and 0.15 above the bullet.
-        transform.position = Bullet.position + (- Bullet.forward) * 0.25f + Bullet.transform.up * 0.15f;
+        transform.position = Bullet.position + (- Bullet.forward) * 0.25f + Bullet.up * 0.15f;
         _otherCameras = FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
         _otherCameras.Remove(_mainCamera);
         _mainCamera.enabled = false;

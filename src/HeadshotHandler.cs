@@ -58,7 +58,7 @@ public class HeadshotHandler : MonoBehaviour
         // Ending the clip also releases ShowHeadshotClip, which waits on IsPresent.
         PresentCamera.DeactivateCamera();
         transform.position = Vector3.down;
-        gameObject.transform.position = Vector3.zero;
+        transform.position = Vector3.zero;
         Time.timeScale = 1f;
     }
 }

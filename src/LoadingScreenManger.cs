@@ -84,7 +84,7 @@ public class LoadingScreenManger : MonoBehaviour
 
         // Kept alive across the scene switch so its handlers can show the done text in the new
         // scene.
-        DontDestroyOnLoad(gameObject.transform.gameObject);
+        DontDestroyOnLoad(gameObject);
 
         Application.backgroundLoadingPriority = LoadThreadPriority;
         _asyncOperation = SceneManager.LoadSceneAsync(levelNum);
@@ -132,7 +132,7 @@ public class LoadingScreenManger : MonoBehaviour
         // Waits one frame so the done text is drawn before the object is destroyed.
         yield return null;
 
-        Destroy(transform.gameObject);
+        Destroy(gameObject);
     }
 
     private void ShowCompletionVisuals()

@@ -133,9 +133,7 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI.Panels
         private Sprite LoadSprite(string id)
         {
             // Loads Resources/GunIcon/<id>. If no sprite has that name the icon is set to null.
-            Sprite s = Resources.Load<Sprite>(Path.Combine("GunIcon", id));
-
-            return s;
+            return Resources.Load<Sprite>(Path.Combine("GunIcon", id));
         }
     }
 }

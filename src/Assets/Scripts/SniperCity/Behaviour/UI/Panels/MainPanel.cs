@@ -2,7 +2,6 @@ using System;
 using Assets.Scripts.SniperCity.Behaviour.UI.Managers;
 using Assets.Scripts.SniperCity.Controllers;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Assets.Scripts.SniperCity.Behaviour.UI.Panels
@@ -59,7 +58,7 @@ namespace Assets.Scripts.SniperCity.Behaviour.UI.Panels
                 btn1Details = new EventButtonDetails()
                 {
                     Title = "OK",
-                    EventsAction = new UnityAction(() => { })
+                    EventsAction = () => { }
                 },
             });
         }
