@@ -10,23 +10,23 @@ public class HeadshotHandler : MonoBehaviour
     public Transform GunPosition;
 
     private float _distance;
-    private Vector3 _hiter;
-    private Vector3 _hiterPosition;
+    private Vector3 _targetPosition;
+    private Vector3 _aimPosition;
 
     #endregion
     /// <summary>
     /// Enables headshot mode.
     /// </summary>
-    public void ShowHeadshot(Vector3 hiter)
+    public void ShowHeadshot(Vector3 targetPosition)
     {
         // Freezes the game, but the bullet still moves because LateUpdate steps by fixedDeltaTime,
         // which timeScale does not change.
         Time.timeScale = 0f;
-        _hiter = hiter;
+        _targetPosition = targetPosition;
         transform.position = GunPosition.position + new Vector3(0, 0.1f, 0);
         PresentCamera.Bullet = transform;
-        _hiterPosition = _hiter + new Vector3(0, 0.1f, 0);
-        transform.LookAt(_hiterPosition);
+        _aimPosition = _targetPosition + new Vector3(0, 0.1f, 0);
+        transform.LookAt(_aimPosition);
         PresentCamera.ActiveCamera();
     }
 
@@ -44,7 +44,7 @@ public class HeadshotHandler : MonoBehaviour
     {
         if (PresentCamera.IsPresent)
         {
-            _distance = Vector3.Distance(transform.position, _hiter);
+            _distance = Vector3.Distance(transform.position, _targetPosition);
 
             if (_distance <= 1)
             {

@@ -115,11 +115,11 @@ public class LoadingScreenManger : MonoBehaviour
 
     #region Delegate Methodes
 
-    private void SceneManager_sceneLoaded(Scene arg0, LoadSceneMode arg1)
+    private void SceneManager_sceneLoaded(Scene scene, LoadSceneMode mode)
     {
         // "City" waits for gameInitialized instead; any other scene finishes as soon as it is
         // loaded.
-        if (!arg0.name.Equals("City"))
+        if (!scene.name.Equals("City"))
         {
             StartCoroutine(CompletionVisuals());
         }
