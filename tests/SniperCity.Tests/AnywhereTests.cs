@@ -7,7 +7,7 @@ using Xunit;
 namespace SniperCity.Tests
 {
     /// <summary>
-    /// Jobs 18 and 19: the loading screen and the pixel density camera.
+    /// The loading screen and the pixel density camera.
     /// </summary>
     public class AnywhereTests : GameTest
     {

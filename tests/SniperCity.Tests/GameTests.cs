@@ -14,7 +14,7 @@ using Xunit;
 namespace SniperCity.Tests
 {
     /// <summary>
-    /// Jobs 8 to 17: the game scene.
+    /// The game scene.
     /// </summary>
     public class GameTests : GameTest
     {

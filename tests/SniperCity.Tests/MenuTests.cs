@@ -12,7 +12,7 @@ using UiLevel = Assets.Scripts.SniperCity.Behaviour.UI.Level;
 namespace SniperCity.Tests
 {
     /// <summary>
-    /// Jobs 1 to 7: the menu scene.
+    /// The menu scene.
     /// </summary>
     public class MenuTests : GameTest
     {
