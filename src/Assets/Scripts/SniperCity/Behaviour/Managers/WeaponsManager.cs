@@ -102,8 +102,6 @@ namespace Assets.Scripts.SniperCity.Behaviour.Managers
                 _weapon.ZoomOut();
                 _zoomValue--;
             }
-        
-            _zoomValue = (int)multiplicity;
         }
         /// <summary>
         /// Fires the weapon, in case of empty cartidge and zero ammo shows OutOfAmmo panel.
